@@ -15,9 +15,6 @@ using Microsoft.VisualBasic;
 using Cylaza.Mediware.CAS.Domain;
 using Cylaza.Mediware.CAS.Core;
 using System.Drawing.Printing;
-using TENSheet_Generation;
-using CylazaHMIS_MedTest.EDSReport;
-using MedEDS;
 using System.Diagnostics.Eventing;
 using Cylaza.Mediware.PdfGenerator;
 

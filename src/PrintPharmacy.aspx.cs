@@ -15,6 +15,30 @@ using Cylaza.Mediware.PdfGenerator;
 
 public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
 {
+    GenFunction _genfun = new GenFunction();
+    string decimalCount = System.Configuration.ConfigurationManager.AppSettings["DecimalCount"];
+    string InvDecimal = System.Configuration.ConfigurationManager.AppSettings["InvDecimal"];
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            if (Request.QueryString["Type"] == "MedicineReturnBalance")
+            {
+                PrintMedicineReturnBalance(Request.QueryString["BmcSlno"], Request.QueryString["MrcSlno"]);
+            }
+            else if (Request.QueryString["Type"] == "MedicineReturnBalanceNew")
+            {
+                PrintMedicineReturnBalanceNew(Request.QueryString["BmcSlno"], Request.QueryString["MrcSlno"]);
+            }
+        }
+    }
+
+    private void RunScript(string script, bool addScriptTags)
+    {
+        _genfun.RunScript(this, script, addScriptTags);
+    }
+
     /// <summary>
     /// Builds the medicine-return balance bill for one bill serial and return serial from an HTML
     /// template, renders it to a PDF and then shows the filled HTML and opens the browser print
@@ -409,7 +433,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                 mBillItems.AppendLine("</tr>");
                 mBillItems.AppendLine("        </tfoot></table>");
 
-                strHTML = strHTML.Replace("[item List]", mBillItems.ToString());
+                strHTML = strHTML.Replace("[Item List]", mBillItems.ToString());
                 decimal tot = 0;
                 if (Nonamt > 0)
                 {
