@@ -24,7 +24,7 @@ start() {
     stop
     dotnet build src/Web.csproj -nologo -v q
     rm -rf "$DATA" src/PDF src/Errorlog
-    mkdir -p "$DATA/tmp"
+    mkdir -p "$DATA/tmp" src/Errorlog
     [ "$(id -u)" = 0 ] && chown postgres "$DATA"
     as_postgres "$PGBIN/initdb" -D "$DATA/pg" -U postgres -A trust >/dev/null
     as_postgres "$PGBIN/pg_ctl" -D "$DATA/pg" -l "$DATA/pg/server.log" -w \

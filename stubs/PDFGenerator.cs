@@ -20,7 +20,8 @@ namespace Cylaza.Mediware.PdfGenerator
         {
             ErrorString = "";
             string folder = HttpContext.Current.Server.MapPath("~/PDF/");
-            string htmlFile = Path.GetTempFileName() + ".html";
+            string tempFile = Path.GetTempFileName();
+            string htmlFile = tempFile + ".html";
             try
             {
                 Directory.CreateDirectory(folder);
@@ -45,6 +46,7 @@ namespace Cylaza.Mediware.PdfGenerator
             }
             finally
             {
+                File.Delete(tempFile);
                 File.Delete(htmlFile);
             }
         }
