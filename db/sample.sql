@@ -6,11 +6,12 @@ INSERT INTO currency_mst VALUES ('Rupees', 'Paise');
 INSERT INTO param_mst VALUES
     ('HO1', 'PH1', 'Y', '32AABCC1234D1Z5', 'INR'),
     ('HO1', 'PH2', 'V', '32AABCC1234D2Z4', 'INR'),
-    ('HO1', 'PH3', 'N', NULL, 'INR');
+    ('HO1', 'PH3', 'N', '32AABCC1234D3Z3', 'INR');
 
 INSERT INTO drug_licence VALUES
     ('PH1', '20B-KL-1234', 'KL-EKM-20B-1234/21B-1235'),
-    ('PH2', '20B-KL-5678', 'KL-EKM-20B-5678/21B-5679');
+    ('PH2', '20B-KL-5678', 'KL-EKM-20B-5678/21B-5679'),
+    ('PH3', '20B-KL-9012', 'KL-EKM-20B-9012/21B-9013');
 
 -- U1 lacks ALLOW_ORIGINAL_BILL_PRINT, U2 holds it.
 INSERT INTO user_menu VALUES
