@@ -32,7 +32,9 @@ INSERT INTO bill_mst (bmc_slno, bm_no, bmd_date, bmc_cacr, bmc_ipop, bmc_igstbil
     (1005, 'PB/24/1005', '2024-11-09', 'R', 'OP', 'N', 'P0005', 'George Mathew', 'Oncology', 61, 0, 0, 'Corporate',
      NULL, 'Dr. Arun Pillai', 'ABC Corporate Ltd', NULL, NULL, NULL, 'cashier2', 'C2', 'Main Pharmacy'),
     (1006, 'PB/24/1006', '2024-11-10', 'C', 'OP', 'N', 'P0006', 'Rekha Nair', 'Dermatology', 33, 0, 0, 'General',
-     'Kakkanad', 'Dr. Sara John', NULL, NULL, NULL, NULL, 'cashier1', 'C1', 'Main Pharmacy');
+     'Kakkanad', 'Dr. Sara John', NULL, NULL, NULL, NULL, 'cashier1', 'C1', 'Main Pharmacy'),
+    (1007, 'PB/24/1007', '2024-11-11', 'C', 'OP', 'N', 'P0007', 'Joseph K', 'Orthopaedics', 70, 0, 0, 'General',
+     'Aluva', 'Dr. Arun Pillai', NULL, NULL, NULL, NULL, 'cashier1', 'C1', 'Main Pharmacy');
 
 INSERT INTO bill_dtl (bdn_slno, bmc_slno, it_code, itc_desc, genericname, mfc_desc, mfc_alias, itc_hsncode, itc_batchno, itd_expdate,
     itn_mrp, itn_originalmrp, itemmrpwithtax, txn_salper, bdn_cgstper, bdn_sgstper, mrn_igstper, rpc_scheme, sc_code,
@@ -54,11 +56,16 @@ INSERT INTO bill_dtl (bdn_slno, bmc_slno, it_code, itc_desc, genericname, mfc_de
     (8, 1005, 'IT108', 'Trastuzumab 440mg Inj', 'Trastuzumab', 'Biocon', 'BIOCON', '30021500', 'TRZ2408', '2026-05-31',
      50000.00, 50000.00, 50000.00, 5, 2.5, 2.5, 0, 'N', 'SC01', 3, 0, 150000.00, 0, 7142.86, 3571.43, 3571.43, 0, 7142.86, 0, 0, 0),
     (9, 1006, 'IT109', 'Cetirizine 10mg Tab', 'Cetirizine', 'Mankind Pharma', 'MANKIND', '30049099', 'CET2409', '2026-09-30',
-     1.50, 1.50, 1.50, 12, 6, 6, 0, 'N', NULL, 10, 0, 15.00, 0, 1.61, 0.80, 0.80, 0, 1.61, 0, 0, 0);
+     1.50, 1.50, 1.50, 12, 6, 6, 0, 'N', NULL, 10, 0, 15.00, 0, 1.61, 0.80, 0.80, 0, 1.61, 0, 0, 0),
+    -- Bill 1007: a consumable with no generic name and no expiry after a medicine that has both.
+    (10, 1007, 'IT110', 'Diclofenac 50mg Tab', 'Diclofenac', 'Novartis', 'NOVARTIS', '30049099', 'DIC2410', '2026-04-30',
+     1.00, 1.00, 1.00, 12, 6, 6, 0, 'N', NULL, 10, 0, 10.00, 0, 1.07, 0.54, 0.53, 0, 1.07, 0, 0, 0),
+    (11, 1007, 'IT111', 'Crepe Bandage 10cm', NULL, 'Nulife', 'NULIFE', '30059090', NULL, NULL,
+     60.00, 60.00, 60.00, 12, 6, 6, 0, 'N', NULL, 1, 0, 60.00, 0, 6.43, 3.22, 3.21, 0, 6.43, 0, 0, 0);
 
 -- Bill 1001 has two returns: the first takes back part of Paracetamol and all of Amoxicillin,
 -- the second more Paracetamol.
-INSERT INTO return_mst VALUES (1, 1001), (2, 1001), (3, 1002), (4, 1003), (5, 1004), (6, 1005), (7, 1006);
+INSERT INTO return_mst VALUES (1, 1001), (2, 1001), (3, 1002), (4, 1003), (5, 1004), (6, 1005), (7, 1006), (8, 1007);
 
 INSERT INTO return_dtl (mrc_slno, bdn_slno, qty, looseqty, amount, bmn_disamt, bmn_saletax, bdn_cgstamt, bdn_sgstamt,
     bdn_igstamt, totalch, totalcr, totcess, copayment) VALUES
@@ -69,7 +76,8 @@ INSERT INTO return_dtl (mrc_slno, bdn_slno, qty, looseqty, amount, bmn_disamt, b
     (4, 6, 1, 0, 750.00, 0, 80.36, 0, 0, 80.36, 80.36, 0, 0, 0),
     (5, 7, 5, 0, 10.00, 0, 1.07, 0.54, 0.53, 0, 1.07, 0, 0, 0),
     (6, 8, 1, 0, 50000.00, 0, 2380.96, 1190.48, 1190.48, 0, 2380.96, 0, 0, 0),
-    (7, 9, 4, 0, 6.00, 0, 0.64, 0.32, 0.32, 0, 0.64, 0, 0, 0);
+    (7, 9, 4, 0, 6.00, 0, 0.64, 0.32, 0.32, 0, 0.64, 0, 0, 0),
+    (8, 10, 2, 0, 2.00, 0, 0.21, 0.11, 0.10, 0, 0.21, 0, 0, 0);
 
 INSERT INTO presc_dtl VALUES
     (1001, 'IT101', 'Tablet', '500 mg', '1-0-1', 5, 'Days', 'Oral', 'After food'),

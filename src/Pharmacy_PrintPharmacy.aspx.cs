@@ -72,7 +72,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
 
                 objPhBLL = new PharmacyBLL();
                 ShowExpCol = new DataTable();
-                ShowExpCol = objPhBLL.GetParamDetails(Session["HoCode"].ToString(), Session["PHCode"].ToString());
+                ShowExpCol = objPhBLL.GetParamDetails(Session["HoCode"].ToString(), Convert.ToString(Session["PHCode"] ?? Session["CAPHOuCode"]));
                 string DecimalRounding = ShowExpCol.Rows[0]["MHC_GST"].ToString();
 
                 StreamReader reader = file.OpenText();
@@ -415,8 +415,10 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
 
                                     case "ExpiryShort":
                                         {
-                                            _genfun.ConvertToDate(dr1["ITD_EXPDATE"] + "", ref ExpireDate, "dd/MM/yyyy");
-                                            sb.AppendLine("<td style='" + pf.ItemStyle + pt.ItemDefaultCellStyle + "'>" + ExpireDate.ToString("MM/yy", CultureInfo.InvariantCulture) + "</td>");
+                                            if (_genfun.ConvertToDate(dr1["ITD_EXPDATE"] + "", ref ExpireDate, "dd/MM/yyyy"))
+                                                sb.AppendLine("<td style='" + pf.ItemStyle + pt.ItemDefaultCellStyle + "'>" + ExpireDate.ToString("MM/yy", CultureInfo.InvariantCulture) + "</td>");
+                                            else
+                                                sb.AppendLine("<td style='" + pf.ItemStyle + pt.ItemDefaultCellStyle + "'></td>");
                                             break;
                                         }
 
@@ -629,7 +631,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                             else
                             {
                                 int st = sSubItemResult.IndexOf("{");
-                                if (st > 0)
+                                if (st >= 0)
                                 {
                                     int end = sSubItemResult.IndexOf("}");
 
@@ -690,7 +692,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
 
                                 case "TotalTaxAmount":
                                     {
-                                        sb.AppendLine("<td style='" + pf.FooterStyle + pt.FooterDefaultCellStyle + "'>" + Strings.FormatNumber(TotVat, Convert.ToInt32(decimalCount), TriState.UseDefault, TriState.UseDefault, TriState.False) + "</td>");
+                                        sb.AppendLine("<td style='" + pf.FooterStyle + pt.FooterDefaultCellStyle + "'>" + Strings.FormatNumber(totchargeamt + totcrdamt, Convert.ToInt32(decimalCount), TriState.UseDefault, TriState.UseDefault, TriState.False) + "</td>");
                                         break;
                                     }
 
@@ -827,12 +829,14 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                             FileStream fs = null;
                             string strFileName = Server.MapPath("../Errorlog/") + "PharmMedRet_" + (System.DateTime.Now).ToString("dd-MM-yyyy hh-mm-ss") + ".html";
                             if (!(File.Exists(strFileName)))
+                            {
                                 fs = File.Create(strFileName);
 
-                            StreamWriter w = new StreamWriter(fs);
-                            w.Write(html);
-                            w.Close();
-                            fs.Dispose();
+                                StreamWriter w = new StreamWriter(fs);
+                                w.Write(html);
+                                w.Close();
+                                fs.Dispose();
+                            }
                         }
                         throw new System.Exception(pdf.ErrorString);
                     }
@@ -847,6 +851,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
             catch (Exception ex)
             {
                 _genfun.AddToLogFile("Method : " + System.Reflection.MethodBase.GetCurrentMethod().Name + " , Exception: " + ex.Message + " Exception Path : " + System.Web.HttpContext.Current.Request.RawUrl, ex);
+                _genfun.RunScript(this, "ShowError('Error', 'The bill could not be printed.');", true);
             }
         }
 }

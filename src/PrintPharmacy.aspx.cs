@@ -42,8 +42,8 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
     /// <summary>
     /// Builds the medicine-return balance bill for one bill serial and return serial from an HTML
     /// template, renders it to a PDF and then shows the filled HTML and opens the browser print
-    /// dialog. Any exception is logged by the catch at the end and is not rethrown, so the user
-    /// sees no print.
+    /// dialog. Any exception is logged by the catch at the end and is not rethrown; the user is
+    /// told that the bill could not be printed.
     /// </summary>
     private void PrintMedicineReturnBalance(string bmcSlno, string mrcslno)
     {
@@ -84,7 +84,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
             _genfun.RunScript(this, "$('#PGBorder').css({'margin-top': '0px'});", true);
 
 
-            dtHC = objPharm.GetParamDetails(Session["HoCode"].ToString(), Session["PHCode"].ToString());
+            dtHC = objPharm.GetParamDetails(Session["HoCode"].ToString(), Convert.ToString(Session["PHCode"] ?? Session["CAPHOuCode"]));
             // MHC_GST decides the tax columns in the header, rows and footer. "V" gives one
             // Tax%/Tax Amt pair, "Y" gives CGST and SGST pairs, and any other value gives no tax
             // columns. Rows[0] needs at least one parameter row, or the catch below takes over.
@@ -517,19 +517,19 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                     if (objPDF.DebugMode == true)
                     {
                         FileStream fs = null;
-                        // The log name carries the time to the second, using a 12-hour clock. A
-                        // file is created only if that name is not already taken.
+                        // The log name carries the time to the second, using a 12-hour clock. The
+                        // HTML is written only if that name is not already taken.
                         String LogFileName = Server.MapPath("../Errorlog/") + "PharmMedRet_" + System.DateTime.Now.ToString("dd-MM-yyyy hh-mm-ss") + ".html";
                         if (!File.Exists(LogFileName))
                         {
                             fs = File.Create(LogFileName);
+
+                            StreamWriter w = new StreamWriter(fs);
+
+                            w.Write(strHTML);
+                            w.Close();
+                            fs.Dispose();
                         }
-
-                        StreamWriter w = new StreamWriter(fs);
-
-                        w.Write(strHTML);
-                        w.Close();
-                        fs.Dispose();
                     }
                     // After the optional HTML dump, the generator error is thrown to the catch
                     // below, which logs it, and the print dialog is never opened.
@@ -555,6 +555,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
             // The log entry records the method name and the requested URL along with the
             // exception.
             _genfun.AddToLogFile("Method : " + System.Reflection.MethodInfo.GetCurrentMethod().Name + " , Exception: " + ex.Message + " Exception Path : " + HttpContext.Current.Request.RawUrl, ex, "", "");
+            _genfun.RunScript(this, "ShowError('Error', 'The bill could not be printed.');", true);
         }
     }
 }

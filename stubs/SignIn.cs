@@ -1,5 +1,6 @@
 // Stand-in for the hospital system's sign-in (not part of this code): SignIn.axd copies HoCode,
-// PHCode, UserCode and UserName from its query string into the session. No password, no check.
+// PHCode (or the alternate pharmacy unit CAPHOuCode), UserCode and UserName from its query string into
+// the session. No password, no check.
 using System.Web;
 using System.Web.SessionState;
 
@@ -12,7 +13,7 @@ public class SignIn : IHttpHandler, IRequiresSessionState
 
     public void ProcessRequest(HttpContext context)
     {
-        foreach (string key in new[] { "HoCode", "PHCode", "UserCode", "UserName" })
+        foreach (string key in new[] { "HoCode", "PHCode", "CAPHOuCode", "UserCode", "UserName" })
         {
             context.Session[key] = context.Request.QueryString[key];
         }

@@ -7,11 +7,12 @@ public class PrintTests
 {
     static readonly string Site = Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080";
 
-    static HttpClient Browser(string? phCode = "PH1", string userCode = "U1")
+    // unit: the session key of the pharmacy, PHCode or the alternate unit's CAPHOuCode.
+    static HttpClient Browser(string? phCode = "PH1", string userCode = "U1", string unit = "PHCode")
     {
         var client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(Site) };
         if (phCode != null)
-            client.GetStringAsync($"/SignIn.axd?HoCode=HO1&PHCode={phCode}&UserCode={userCode}&UserName=Ravi").Wait();
+            client.GetStringAsync($"/SignIn.axd?HoCode=HO1&{unit}={phCode}&UserCode={userCode}&UserName=Ravi").Wait();
         return client;
     }
 
@@ -77,6 +78,9 @@ public class PrintTests
         string none = Fixed(Browser("PH3"), 1001, 1);
         Assert.DoesNotContain("Tax Amt", none);
         Assert.DoesNotContain("CGST Amt", none);
+        string alternate = Fixed(Browser("PH2", unit: "CAPHOuCode"), 1001, 1);
+        Assert.Contains(">Tax Amt</th>", alternate);
+        Assert.Contains("GSTIN: 32AABCC1234D2Z4", alternate);
     }
 
     [Fact]
@@ -91,6 +95,18 @@ public class PrintTests
         Assert.Contains("IP CREDIT BILL", ip);
         Assert.Contains(">CGST Amt</th>", ip);
         Assert.Contains(">Pantoprazole</td>", ip);
+        string alternate = New(Browser("PH1", unit: "CAPHOuCode"), 1002, 3);
+        Assert.Contains("IP CREDIT BILL", alternate);
+    }
+
+    [Fact]
+    public void NewPrintLeavesOutWhatAnItemLacks()
+    {
+        string bill = New(Browser(), 1007, 8);
+        string bandage = bill.Substring(bill.IndexOf(">Crepe Bandage 10cm</td>"));
+        Assert.Contains(">04/26</td>", bill);
+        Assert.DoesNotContain(">04/26</td>", bandage);
+        Assert.DoesNotContain("[FREQUENCY]", bandage);
     }
 
     [Fact]
