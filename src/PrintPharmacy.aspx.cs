@@ -47,26 +47,26 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
     /// </summary>
     private void PrintMedicineReturnBalance(string bmcSlno, string mrcslno)
     {
-        Cylaza.Mediware.CAS.Domain.MedicineReturnBLL objPharmPRNSale = new Cylaza.Mediware.CAS.Domain.MedicineReturnBLL();
+        MedicineReturnBLL objPharmPRNSale = new MedicineReturnBLL();
         DataTable dsBill = new DataTable();
         DataTable dtC;
         string strHTML = "";
-        Cylaza.Mediware.CAS.Domain.PharmacyBLL objpharmacy;
+        PharmacyBLL objpharmacy;
         StringBuilder mBillItems = new StringBuilder();
         decimal TotalTax = 0, TotalBillDiscount = 0;
         int k = 0;
         string vbuf = "";
         string cur = "";
         string coinno = "";
-        objpharmacy = new Cylaza.Mediware.CAS.Domain.PharmacyBLL();
+        objpharmacy = new PharmacyBLL();
 
         DataTable dtHC = new DataTable();
-        Cylaza.Mediware.CAS.Domain.PharmacyBLL objPharm = new Cylaza.Mediware.CAS.Domain.PharmacyBLL();
+        PharmacyBLL objPharm = new PharmacyBLL();
 
         try
         {
 
-            dtC = new Cylaza.Mediware.CAS.Domain.OPBillBLL().GetCurrencyAsDt();
+            dtC = new OPBillBLL().GetCurrencyAsDt();
 
             if (dtC.Rows.Count > 0)
             {
@@ -136,7 +136,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                 }
 
                 DataTable dtData = new DataTable();
-                Cylaza.Mediware.CAS.Domain.MenuBLL objMenu = new Cylaza.Mediware.CAS.Domain.MenuBLL();
+                MenuBLL objMenu = new MenuBLL();
                 bool rsCrdBill = false;
 
                 dtData = objMenu.GetUserMenuData(Convert.ToString(Session["HoCode"]), Convert.ToString(Session["UserCode"]), Convert.ToString(Session["UserName"]), "PB", "S", "");
@@ -504,7 +504,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                 strHTML = strHTML.Replace("[PrintDate]", _genfun.GetDateString(System.DateTime.Today, "dd/MM/yyyy"));
                 
 
-                Cylaza.Mediware.PdfGenerator.PDFGenerator objPDF = new Cylaza.Mediware.PdfGenerator.PDFGenerator();
+                PDFGenerator objPDF = new PDFGenerator();
                 string strSaveFile;
                 strSaveFile = "MedicineReturnBalance.pdf";
                 objPDF.SourceHtmlString = strHTML;
