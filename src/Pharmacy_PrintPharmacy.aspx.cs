@@ -22,7 +22,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
 {
         void PrintMedicineReturnBalanceNew(string bmcSlno, string mrcslno)
         {
-            MedicineReturnBLL objMMReturn = new MedicineReturnBLL();
+            MedicineReturnBLL objMedReturn = new MedicineReturnBLL();
             DataTable dt = new DataTable();
             string html = "";
             PharmacyBLL pharmBLL = new PharmacyBLL();
@@ -39,11 +39,11 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
             decimal TotIGST = 0;
             decimal itemmrpwithtax = 0;
             decimal totamt = 0;
-            DataTable ShowExpCol = new DataTable();
+            DataTable dtParam = new DataTable();
             PharmacyBLL objPhBLL;
             decimal totchargeamt = 0;
             decimal totcrdamt = 0;
-            decimal nonInsAmt = 0, totclaimAmount = 0;
+            decimal nonInsAmt = 0, totcopayment = 0;
             string CurrencyStmt = "";
             string CoinNotationStmt = "";
             DateTime ExpireDate = new DateTime();
@@ -71,18 +71,18 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                 _genfun.RunScript(this, "$('#PGBorder').css({'margin-top': '0px'});", true);
 
                 objPhBLL = new PharmacyBLL();
-                ShowExpCol = new DataTable();
-                ShowExpCol = objPhBLL.GetParamDetails(Session["HoCode"].ToString(), Convert.ToString(Session["PHCode"] ?? Session["CAPHOuCode"]));
-                string DecimalRounding = ShowExpCol.Rows[0]["MHC_GST"].ToString();
+                dtParam = new DataTable();
+                dtParam = objPhBLL.GetParamDetails(Session["HoCode"].ToString(), Convert.ToString(Session["PHCode"] ?? Session["CAPHOuCode"]));
+                string taxMode = dtParam.Rows[0]["MHC_GST"].ToString();
 
                 StreamReader reader = file.OpenText();
                 html = System.Web.HttpUtility.HtmlDecode(reader.ReadToEnd());
                 reader.Close();
                 _genfun.HospitalInformation(ref html, "");
                 bmcSlno = bmcSlno.TrimStart('\'').TrimEnd('\'');
-                dt = objMMReturn.GetMedicineReturnBalanceDetails(bmcSlno, mrcslno);
-                PrintTableList ptstm = new PrintTableList();
-                ptstm = _genfun.GetPrintTable(html);
+                dt = objMedReturn.GetMedicineReturnBalanceDetails(bmcSlno, mrcslno);
+                PrintTableList printTables = new PrintTableList();
+                printTables = _genfun.GetPrintTable(html);
                 dtPrescDetails = pharmBLL.GetBilledPrescDetails(bmcSlno);
                 bool isUppercase = false;
                 if (html.Contains("<!--[Uppercase=Y]-->"))
@@ -95,46 +95,46 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                     if (dt.Rows[0]["BMC_IGSTBILL"].ToString() == "Y")
                     {
 
-                        pt = ptstm.GetPrintTable("[Item ListIGST]");
-                        if (pt == null) pt = ptstm.GetPrintTable("[Item List]");
+                        pt = printTables.GetPrintTable("[Item ListIGST]");
+                        if (pt == null) pt = printTables.GetPrintTable("[Item List]");
                     }
                     else if ((dt.Rows[0]["BMC_IPOP"].ToString().Trim() == "I" || dt.Rows[0]["BMC_IPOP"].ToString().Trim() == "IP"))
                     {
-                        pt = ptstm.GetPrintTable("[Item ListIP]");
-                        if (pt == null) pt = ptstm.GetPrintTable("[Item List]");
+                        pt = printTables.GetPrintTable("[Item ListIP]");
+                        if (pt == null) pt = printTables.GetPrintTable("[Item List]");
                     }
                     else
                     {
-                        pt = ptstm.GetPrintTable("[Item List]");
+                        pt = printTables.GetPrintTable("[Item List]");
                     }
 
-                    string fstr;
-                    fstr = "";
+                    string canceltext;
+                    canceltext = "";
                     if (dt.Rows[0]["BMC_CANCEL"].ToString() == "Y")
                     {
-                        fstr = "CANCELLED";
+                        canceltext = "CANCELLED";
 
                     }
                     string type = dt.Rows[0]["BMC_CACR"].ToString();
                     if (type == "O")
                     {
-                        html = html.Replace("[Billtype]", "OP CREDIT BILL" + "  " + fstr);
+                        html = html.Replace("[Billtype]", "OP CREDIT BILL" + "  " + canceltext);
                     }
                     else if (type == "C")
                     {
-                        html = html.Replace("[Billtype]", "CASH BILL" + "  " + fstr);
+                        html = html.Replace("[Billtype]", "CASH BILL" + "  " + canceltext);
                     }
                     else if (type == "R")
                     {
-                        html = html.Replace("[Billtype]", "CREDIT BILL" + "  " + fstr);
+                        html = html.Replace("[Billtype]", "CREDIT BILL" + "  " + canceltext);
                     }
                     else if (type == "M")
                     {
-                        html = html.Replace("[Billtype]", "COMPLIMENTARY BILL" + "  " + fstr);
+                        html = html.Replace("[Billtype]", "COMPLIMENTARY BILL" + "  " + canceltext);
                     }
                     else if (type == "I")
                     {
-                        html = html.Replace("[Billtype]", "IP CREDIT BILL" + "  " + fstr);
+                        html = html.Replace("[Billtype]", "IP CREDIT BILL" + "  " + canceltext);
                     }
                     /*Begin of show original bill*/
                     DataTable dtPriv = new DataTable();
@@ -151,7 +151,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                             }
                         }
                     }
-                    var PrintCount = objMMReturn.GetPrintCount(bmcSlno);
+                    var PrintCount = objMedReturn.GetPrintCount(bmcSlno);
                     if (PrintCount > 1)
                     {
                         if (IsOriginalBillAllowFlag == false)
@@ -291,18 +291,18 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                         html = html.Replace("[bed]", "0");
                         html = html.Replace("[NURSTATION]", "0");
                     }
-                    DataTable dt1 = new DataTable();
+                    DataTable dtHeadCap = new DataTable();
                     if (Session["PHCode"] != null)
                     {
-                        dt1 = pharmBLL.GetParamDetails(Session["HoCode"].ToString(), Session["PHCode"].ToString());
+                        dtHeadCap = pharmBLL.GetParamDetails(Session["HoCode"].ToString(), Session["PHCode"].ToString());
                     }
                     else if (Session["CAPHOuCode"] != null)
                     {
-                        dt1 = pharmBLL.GetParamDetails(Session["HoCode"].ToString(), Session["CAPHOuCode"].ToString());
+                        dtHeadCap = pharmBLL.GetParamDetails(Session["HoCode"].ToString(), Session["CAPHOuCode"].ToString());
                     }
-                    if (dt1.Rows[0]["MHC_GSTIN"] != null)
+                    if (dtHeadCap.Rows[0]["MHC_GSTIN"] != null)
                     {
-                        html = html.Replace("[gstin]", dt1.Rows[0]["MHC_GSTIN"].ToString());
+                        html = html.Replace("[gstin]", dtHeadCap.Rows[0]["MHC_GSTIN"].ToString());
                     }
                     else
                     {
@@ -325,9 +325,9 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                     {
                         html = html.Replace("[Drug Lic No]", "");
                     }
-                    if (dt1.Rows[0]["CURRANCY"] != null)
+                    if (dtHeadCap.Rows[0]["CURRANCY"] != null)
                     {
-                        html = html.Replace("[currency]", dt1.Rows[0]["CURRANCY"].ToString());
+                        html = html.Replace("[currency]", dtHeadCap.Rows[0]["CURRANCY"].ToString());
                     }
                     else
                     {
@@ -343,7 +343,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                     totamt = 0;
                     TotCess = 0;
                     TotDisc = 0;
-                    totclaimAmount = 0;
+                    totcopayment = 0;
                     totchargeamt = 0;
                     totcrdamt = 0;
                     nonInsAmt = 0;
@@ -635,8 +635,8 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                                 {
                                     int end = sSubItemResult.IndexOf("}");
 
-                                    string lop = sSubItemResult.Substring(st, end - st + 1).Trim();
-                                    sSubItemResult = sSubItemResult.Replace(lop, "");
+                                    string optionalPart = sSubItemResult.Substring(st, end - st + 1).Trim();
+                                    sSubItemResult = sSubItemResult.Replace(optionalPart, "");
                                 }
                             }
                             sb.AppendLine("<td colspan='" + ColCount + "' style='" + pt.ItemDefaultCellStyle + "'>" + sSubItemResult.ToString() + "</td>");
@@ -667,7 +667,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                             }
 
                         }
-                        totclaimAmount = totclaimAmount + Convert.ToDecimal(dr1["copayment"]);
+                        totcopayment = totcopayment + Convert.ToDecimal(dr1["copayment"]);
                     }
                     sb.AppendLine("        </tbody>");
                     sb.AppendLine("<tr style='" + pt.FooterRowStyle + "' >");
@@ -744,15 +744,15 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                     }
                     else if (dt.Rows[0]["Bmc_Cacr"].ToString() == "R")
                     {
-                        TotalToPayAmt = Convert.ToDecimal(Strings.FormatNumber((nonInsAmt + totclaimAmount + totchargeamt), Convert.ToInt32(decimalCount)));
-                        html = html.Replace("[Payable Amount]", Strings.FormatNumber((nonInsAmt + totclaimAmount + totchargeamt), Convert.ToInt32(decimalCount)));
+                        TotalToPayAmt = Convert.ToDecimal(Strings.FormatNumber((nonInsAmt + totcopayment + totchargeamt), Convert.ToInt32(decimalCount)));
+                        html = html.Replace("[Payable Amount]", Strings.FormatNumber((nonInsAmt + totcopayment + totchargeamt), Convert.ToInt32(decimalCount)));
 
                     }
                     else
                     {
 
-                        TotalToPayAmt = Convert.ToDecimal(Strings.FormatNumber((nonInsAmt + totclaimAmount + totchargeamt + TotCess), Convert.ToInt32(decimalCount)));
-                        html = html.Replace("[Payable Amount]", Strings.FormatNumber((nonInsAmt + totclaimAmount + totchargeamt + TotCess), Convert.ToInt32(decimalCount)));
+                        TotalToPayAmt = Convert.ToDecimal(Strings.FormatNumber((nonInsAmt + totcopayment + totchargeamt + TotCess), Convert.ToInt32(decimalCount)));
+                        html = html.Replace("[Payable Amount]", Strings.FormatNumber((nonInsAmt + totcopayment + totchargeamt + TotCess), Convert.ToInt32(decimalCount)));
 
                     }
 
@@ -769,12 +769,12 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                     html = html.Replace("[Discount]", Strings.FormatNumber((TotDisc), Convert.ToInt32(decimalCount)));
                     if (dt.Rows[0]["Bmc_Cacr"].ToString() == "R")
                     {
-                        claimAmt = Convert.ToDouble((Strings.FormatNumber((TotAmt - (nonInsAmt + totclaimAmount) + totcrdamt + TotCess), Convert.ToInt32(decimalCount))));
+                        claimAmt = Convert.ToDouble((Strings.FormatNumber((TotAmt - (nonInsAmt + totcopayment) + totcrdamt + TotCess), Convert.ToInt32(decimalCount))));
                     }
                     else
                     {
 
-                        claimAmt = Convert.ToDouble((Strings.FormatNumber((TotAmt - (nonInsAmt + totclaimAmount) + totcrdamt), Convert.ToInt32(decimalCount))));
+                        claimAmt = Convert.ToDouble((Strings.FormatNumber((TotAmt - (nonInsAmt + totcopayment) + totcrdamt), Convert.ToInt32(decimalCount))));
                     }
 
                     if (Convert.ToDecimal(claimAmt) > 0)

@@ -47,7 +47,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
     /// </summary>
     private void PrintMedicineReturnBalance(string bmcSlno, string mrcslno)
     {
-        MedicineReturnBLL objPharmPRNSale = new MedicineReturnBLL();
+        MedicineReturnBLL objMedReturn = new MedicineReturnBLL();
         DataTable dsBill = new DataTable();
         DataTable dtC;
         string strHTML = "";
@@ -55,12 +55,12 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
         StringBuilder mBillItems = new StringBuilder();
         decimal TotalTax = 0, TotalBillDiscount = 0;
         int k = 0;
-        string vbuf = "";
+        string taxMode = "";
         string cur = "";
         string coinno = "";
         objpharmacy = new PharmacyBLL();
 
-        DataTable dtHC = new DataTable();
+        DataTable dtParam = new DataTable();
         PharmacyBLL objPharm = new PharmacyBLL();
 
         try
@@ -84,11 +84,11 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
             _genfun.RunScript(this, "$('#PGBorder').css({'margin-top': '0px'});", true);
 
 
-            dtHC = objPharm.GetParamDetails(Session["HoCode"].ToString(), Convert.ToString(Session["PHCode"] ?? Session["CAPHOuCode"]));
+            dtParam = objPharm.GetParamDetails(Session["HoCode"].ToString(), Convert.ToString(Session["PHCode"] ?? Session["CAPHOuCode"]));
             // MHC_GST decides the tax columns in the header, rows and footer. "V" gives one
             // Tax%/Tax Amt pair, "Y" gives CGST and SGST pairs, and any other value gives no tax
             // columns. Rows[0] needs at least one parameter row, or the catch below takes over.
-            vbuf = dtHC.Rows[0]["MHC_GST"].ToString();
+            taxMode = dtParam.Rows[0]["MHC_GST"].ToString();
             StreamReader sr = theSourceFile.OpenText();
             // The template file is HTML-decoded before the placeholders are replaced, so the tags
             // are matched in their decoded form.
@@ -101,7 +101,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
             // lookup.
             bmcSlno = bmcSlno.TrimStart('\'').TrimEnd('\'');
 
-            dsBill = objPharmPRNSale.GetMedicineReturnBalanceDetails(bmcSlno, mrcslno);
+            dsBill = objMedReturn.GetMedicineReturnBalanceDetails(bmcSlno, mrcslno);
 
             if (dsBill.Rows.Count > 0)
             {
@@ -112,32 +112,32 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                     canceltext = "CANCELLED";
                 }
 
-                string cc;
-                cc = dsBill.Rows[0]["BMC_CACR"].ToString();
-                if (cc == "O")
+                string type;
+                type = dsBill.Rows[0]["BMC_CACR"].ToString();
+                if (type == "O")
                 {
                     strHTML = strHTML.Replace("[Billtype]", "OP CREDIT BILL  " + canceltext);
                 }
-                else if (cc == "C")
+                else if (type == "C")
                 {
                     strHTML = strHTML.Replace("[Billtype]", "CASH BILL  " + canceltext);
                 }
-                else if (cc == "R")
+                else if (type == "R")
                 {
                     strHTML = strHTML.Replace("[Billtype]", "CREDIT BILL  " + canceltext);
                 }
-                else if (cc == "M")
+                else if (type == "M")
                 {
                     strHTML = strHTML.Replace("[Billtype]", "COMPLIMENTARY BILL  " + canceltext);
                 }
-                else if (cc == "I")
+                else if (type == "I")
                 {
                     strHTML = strHTML.Replace("[Billtype]", "IP CREDIT BILL  " + canceltext);
                 }
 
                 DataTable dtData = new DataTable();
                 MenuBLL objMenu = new MenuBLL();
-                bool rsCrdBill = false;
+                bool IsOriginalBillAllowFlag = false;
 
                 dtData = objMenu.GetUserMenuData(Convert.ToString(Session["HoCode"]), Convert.ToString(Session["UserCode"]), Convert.ToString(Session["UserName"]), "PB", "S", "");
                 if (dtData.Rows.Count > 0)
@@ -148,19 +148,19 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                     {
                         if (dtData.Rows[j]["CMENU_UNIQUEID"].ToString() == "ALLOW_ORIGINAL_BILL_PRINT")
                         {
-                            rsCrdBill = true;
+                            IsOriginalBillAllowFlag = true;
                         }
                     }
                 }
 
                 int Tcount;
-                Tcount = objPharmPRNSale.GetPrintCount(bmcSlno);
+                Tcount = objMedReturn.GetPrintCount(bmcSlno);
                 // A bill printed more than once is marked duplicate, unless the user holds
                 // ALLOW_ORIGINAL_BILL_PRINT. Every path replaces the placeholder, so the literal
                 // tag never reaches the output.
                 if (Tcount > 1)
                 {
-                    if (rsCrdBill == false)
+                    if (IsOriginalBillAllowFlag == false)
                     {
                         strHTML = strHTML.Replace("[DuplicateBill]", "Duplicate Bill");
                     }
@@ -320,12 +320,12 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                 mBillItems.AppendLine("        <th align='right' style='width: 6.5%;'>Discount</th>");
                 mBillItems.AppendLine("        <th align='right' style='width: 5%;' >MRP</th>");
                 mBillItems.AppendLine("        <th align='right' style='width: 6%;' >Amount</th>");
-                if (vbuf == "V")
+                if (taxMode == "V")
                 {
                     mBillItems.AppendLine("        <th align='right' style='width: 5%;' >Tax%</th>");
                     mBillItems.AppendLine("        <th align='right' style='width: 6%;' >Tax Amt</th>");
                 }
-                else if (vbuf == "Y")
+                else if (taxMode == "Y")
                 {
                     mBillItems.AppendLine("        <th align='right' style='width: 5%;' >Cgst%</th>");
                     mBillItems.AppendLine("        <th align='right' style='width: 5%;' >CGST Amt</th>");
@@ -371,7 +371,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                         mBillItems.AppendLine("<td style='white-space:nowrap; width: 5%;' align='right'>" + Strings.FormatNumber(row["itemmrpwithtax"], Convert.ToInt32(decimalCount)) + "</td>");
                     }
                     mBillItems.AppendLine("<td style='text-align:right; width: 6%;'>" + Strings.FormatNumber(row["amount"], Convert.ToInt32(decimalCount)) + "</td>");
-                    if (vbuf == "V")
+                    if (taxMode == "V")
                     {
                         // An empty sale tax percentage prints as zero instead of being formatted
                         // from an empty value.
@@ -380,7 +380,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                         // that is summed into GstAmt below.
                         mBillItems.AppendLine("<td style='text-align:right; width: 6%'>" + Strings.FormatNumber(Convert.ToDecimal(row["totalch"]) + Convert.ToDecimal(row["totalcr"]), Convert.ToInt32(decimalCount)) + "</td>");
                     }
-                    else if (vbuf == "Y")
+                    else if (taxMode == "Y")
                     {
                         // GST percentages are always shown with two decimals, whatever
                         // decimalCount is.
@@ -419,14 +419,14 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                 // Amount. It must follow the number of columns before Amount.
                 mBillItems.AppendLine("<td style='text-align:right;' colspan='11'>Total</td>");
                 mBillItems.AppendLine("<td style='text-align:right;'>" + Strings.FormatNumber(AMOUNT, Convert.ToInt32(decimalCount)) + "</td>");
-                if (vbuf == "Y")
+                if (taxMode == "Y")
                 {
                     mBillItems.AppendLine("<td style='text-align:right;'></td>");
                     mBillItems.AppendLine("<td style='text-align:right;'>" + Strings.FormatNumber(TXCGST, Convert.ToInt32(decimalCount)) + "</td>");
                     mBillItems.AppendLine("<td style='text-align:right;'></td>");
                     mBillItems.AppendLine("<td style='text-align:right;'>" + Strings.FormatNumber(TXSGST, Convert.ToInt32(decimalCount)) + "</td>");
                 }
-                else if (vbuf == "V")
+                else if (taxMode == "V")
                 {
                     mBillItems.AppendLine("<td style='text-align:right;' colspan = '2'></td>");
                 }
