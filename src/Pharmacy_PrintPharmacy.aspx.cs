@@ -71,7 +71,6 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                 _genfun.RunScript(this, "$('#PGBorder').css({'margin-top': '0px'});", true);
 
                 objPhBLL = new PharmacyBLL();
-                dtParam = new DataTable();
                 dtParam = objPhBLL.GetParamDetails(Session["HoCode"].ToString(), Convert.ToString(Session["PHCode"] ?? Session["CAPHOuCode"]));
                 string taxMode = dtParam.Rows[0]["MHC_GST"].ToString();
 
@@ -586,8 +585,8 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                             }
                         }
                         sb.AppendLine("</tr>");
-                        string sSubItemResult = pt.ItemSubDetails.ToString();
-                        if (pt.ItemSubDetails.ToString() != "")
+                        string sSubItemResult = pt.ItemSubDetails;
+                        if (pt.ItemSubDetails != "")
                         {
                             sb.AppendLine("<tr style='" + pt.ItemRowStyle + "' >");
                             sSubItemResult = sSubItemResult.Replace("[Generic]", dr1["Genericname"].ToString().Replace("<", "&lt;").Replace(">", "&gt;"));
@@ -639,7 +638,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                                     sSubItemResult = sSubItemResult.Replace(optionalPart, "");
                                 }
                             }
-                            sb.AppendLine("<td colspan='" + ColCount + "' style='" + pt.ItemDefaultCellStyle + "'>" + sSubItemResult.ToString() + "</td>");
+                            sb.AppendLine("<td colspan='" + ColCount + "' style='" + pt.ItemDefaultCellStyle + "'>" + sSubItemResult + "</td>");
                             sb.AppendLine("</tr>");
                         }
                         TotVat = Convert.ToDecimal(Convert.ToDouble(TotVat) + Convert.ToDouble(dr1["BMN_SALETAX"]));
@@ -759,22 +758,20 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
 
                     string WordtotalAmtStr = "";
                     WordtotalAmtStr = _genfun.NumberToWords(TotalToPayAmt, Convert.ToInt32(decimalCount), CurrencyStmt, CoinNotationStmt);
-                    html = html.Replace("[rupees]", WordtotalAmtStr.ToString());
-                    decimal TotAmt = 0;
-                    TotAmt = totamt;
-                    html = html.Replace("[Net Amount]", Strings.FormatNumber((TotAmt), Convert.ToInt32(decimalCount)));
-                    html = html.Replace("[gross]", Strings.FormatNumber((TotAmt + TotDisc), Convert.ToInt32(decimalCount)));
+                    html = html.Replace("[rupees]", WordtotalAmtStr);
+                    html = html.Replace("[Net Amount]", Strings.FormatNumber((totamt), Convert.ToInt32(decimalCount)));
+                    html = html.Replace("[gross]", Strings.FormatNumber((totamt + TotDisc), Convert.ToInt32(decimalCount)));
                     TotVat = totchargeamt + totcrdamt;
                     html = html.Replace("[GstAmt]", Strings.FormatNumber((TotVat), Convert.ToInt32(decimalCount)));
                     html = html.Replace("[Discount]", Strings.FormatNumber((TotDisc), Convert.ToInt32(decimalCount)));
                     if (dt.Rows[0]["Bmc_Cacr"].ToString() == "R")
                     {
-                        claimAmt = Convert.ToDouble((Strings.FormatNumber((TotAmt - (nonInsAmt + totcopayment) + totcrdamt + TotCess), Convert.ToInt32(decimalCount))));
+                        claimAmt = Convert.ToDouble((Strings.FormatNumber((totamt - (nonInsAmt + totcopayment) + totcrdamt + TotCess), Convert.ToInt32(decimalCount))));
                     }
                     else
                     {
 
-                        claimAmt = Convert.ToDouble((Strings.FormatNumber((TotAmt - (nonInsAmt + totcopayment) + totcrdamt), Convert.ToInt32(decimalCount))));
+                        claimAmt = Convert.ToDouble((Strings.FormatNumber((totamt - (nonInsAmt + totcopayment) + totcrdamt), Convert.ToInt32(decimalCount))));
                     }
 
                     if (Convert.ToDecimal(claimAmt) > 0)
@@ -789,7 +786,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                     {
                         string CRWordtotalAmtStr = "";
                         CRWordtotalAmtStr = _genfun.NumberToWords(Convert.ToDecimal(claimAmt), Convert.ToInt32(decimalCount), CurrencyStmt, CoinNotationStmt);
-                        html = html.Replace("[Crupees]", CRWordtotalAmtStr.ToString());
+                        html = html.Replace("[Crupees]", CRWordtotalAmtStr);
 
                     }
                     else
@@ -810,7 +807,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                     {
                         html = html.Replace("[Remarks]", string.Empty);
                     }
-                    html = html.Replace("[PrintDate]", DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture).ToString());
+                    html = html.Replace("[PrintDate]", DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture));
                     html = html.Replace("[UserName]", HttpUtility.HtmlEncode(Session["UserName"].ToString()));
 
                     html = html.Replace("[User]", HttpUtility.HtmlEncode(dt.Rows[0]["USERNAME"] + ""));

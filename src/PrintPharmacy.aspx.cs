@@ -198,7 +198,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                     age = dsBill.Rows[0]["bmn_dayage"] + " D";
                 }
 
-                strHTML = strHTML.Replace("[Age]", HttpUtility.HtmlEncode(Convert.ToString(age)));
+                strHTML = strHTML.Replace("[Age]", HttpUtility.HtmlEncode(age));
 
                 strHTML = strHTML.Replace("[Ptype]", HttpUtility.HtmlEncode(Convert.ToString(Interaction.IIf(Information.IsDBNull(dsBill.Rows[0]["pattype"]), "", dsBill.Rows[0]["pattype"]))));
                 if (!Information.IsDBNull(dsBill.Rows[0]["fulladdress"]))
@@ -392,9 +392,9 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                     mBillItems.AppendLine("</tr>");
                     // Every row must carry numeric values in these columns. Convert.ToDecimal
                     // throws on DBNull, and that sends the whole print into the catch.
-                    TotalTax = System.Convert.ToDecimal(TotalTax) + System.Convert.ToDecimal(row["BMN_SALETAX"]);
-                    TotalBillDiscount = Convert.ToDecimal(TotalBillDiscount) + System.Convert.ToDecimal(row["bmn_disamt"]);
-                    NetAmt = Convert.ToDecimal(NetAmt) + Convert.ToDecimal(row["balamt"]);
+                    TotalTax = TotalTax + Convert.ToDecimal(row["BMN_SALETAX"]);
+                    TotalBillDiscount = TotalBillDiscount + Convert.ToDecimal(row["bmn_disamt"]);
+                    NetAmt = NetAmt + Convert.ToDecimal(row["balamt"]);
                     TXCGST = (TXCGST) + (System.Convert.ToDecimal(row["bdn_cgstamt"]));
                     TXSGST = (TXSGST) + (System.Convert.ToDecimal(row["bdn_sgstamt"]));
 
@@ -462,13 +462,11 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
 
                 string stramt;
                 stramt = _genfun.NumberToWords(tot, Convert.ToInt32(decimalCount), cur, coinno);
-                strHTML = strHTML.Replace("[rupees]", stramt.ToString());
-                decimal grandtotal;
-                grandtotal = AMOUNT;
-                strHTML = strHTML.Replace("[Net Amount]", Strings.FormatNumber(grandtotal, Convert.ToInt32(decimalCount)));
+                strHTML = strHTML.Replace("[rupees]", stramt);
+                strHTML = strHTML.Replace("[Net Amount]", Strings.FormatNumber(AMOUNT, Convert.ToInt32(decimalCount)));
 
                 // Gross is the net item amount with the line discounts added back.
-                strHTML = strHTML.Replace("[gross]", Strings.FormatNumber((grandtotal + TotalBillDiscount), Convert.ToInt32(decimalCount)));
+                strHTML = strHTML.Replace("[gross]", Strings.FormatNumber((AMOUNT + TotalBillDiscount), Convert.ToInt32(decimalCount)));
                 // The tax total is the sum of both tax components over all rows.
                 GSTtableAmt = totch + totcr;
                 strHTML = strHTML.Replace("[GstAmt]", Strings.FormatNumber((GSTtableAmt), Convert.ToInt32(decimalCount)));
@@ -477,7 +475,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                 // Claimed amount is the net item amount less what the patient pays (non-scheme
                 // amount plus copayment), plus totcr. For example, 500 − (100 + 20) + 10 = 390. A
                 // zero or negative result prints as 0.
-                ClaimedAmount = Strings.FormatNumber((grandtotal - (Nonamt + copayment) + totcr), Convert.ToInt32(decimalCount));
+                ClaimedAmount = Strings.FormatNumber((AMOUNT - (Nonamt + copayment) + totcr), Convert.ToInt32(decimalCount));
                 if (Convert.ToDecimal(ClaimedAmount) > 0)
                 {
                     strHTML = strHTML.Replace("[ClaimedAmount]", Strings.FormatNumber(ClaimedAmount, Convert.ToInt32(decimalCount)));
@@ -490,7 +488,7 @@ public partial class Pharmacy_PrintPharmacy : System.Web.UI.Page
                 {
                     string cstramt;
                     cstramt = _genfun.NumberToWords(Convert.ToDecimal(ClaimedAmount), Convert.ToInt32(decimalCount), cur, coinno);
-                    strHTML = strHTML.Replace("[Crupees]", cstramt.ToString());
+                    strHTML = strHTML.Replace("[Crupees]", cstramt);
                 }
                 else
                 {
